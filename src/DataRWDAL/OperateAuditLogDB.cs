@@ -1,13 +1,10 @@
 using DataRWDAL.Base;
-using DataRWDAL.LogAndOperate;
 using Newtonsoft.Json;
 using SqlSugar;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using LandaRa.XDAL;
-using LandaRa.XEnum;
-using LandaRa.XOperate;
 
 
 namespace DataRWDAL

@@ -50,7 +50,7 @@ namespace DataRWDAL.Base
         /// <param name="pagination">分页实体</param>
         /// <param name="whereExpression">查询条件</param>
         /// <returns>分页列表</returns>
-        public static Tuple<List<T>, int> GetPage<T>(Pagination pagination, Expression<Func<T, bool>> whereExpression, Expression<Func<T, object>> orderExpression, OrderByType orderType) where T : class, new()
+        public static Tuple<List<T>, int> GetPage<T>(Pagination pagination, Expression<Func<T, bool>> whereExpression, Expression<Func<T, object>> orderExpression = null, OrderByType orderType = OrderByType.Asc) where T : class, new()
         {
             using (SqlSugarClient db = BaseDB.GetInstance())
             {

@@ -42,6 +42,13 @@ namespace LandaRa.XDAL
         }
         private static void UpStatus(string id, ExpStatusEnum statusEnum, OperationTypeEnum.NodeOperationTypeEnum expOperationTypeEnum)
         {
+            using (SqlSugarClient _db = BaseDB.GetInstance())
+            {
+                ExperimentModel model = _db.Queryable<ExperimentModel>().Single(it => it.Id == id);
+                model.Status = EnumManagement.GetEnumValue(statusEnum);
+                model.OperationType = EnumManagement.GetEnumValue(expOperationTypeEnum);
+                DataRWDAL.ExperimentDB.Update(model);
+            }
         }
 
         /// <summary>

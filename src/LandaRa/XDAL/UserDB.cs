@@ -673,7 +673,7 @@ namespace LandaRa.XDAL
             RoleMenu roleMenu = GetARoleMenu(menuId);
             if (roleMenu.rolemenuChildIds != "")
             {
-
+                returnre = roleMenu.rolemenuchildren;
             }
             return returnre;
         }

@@ -1,0 +1,10 @@
+namespace HxEnum
+{
+    /// <summary>
+    /// Group of a method.
+    /// </summary>
+    public enum MethodGroupEnum
+    {
+        Device = 1
+    }
+}

@@ -1,0 +1,10 @@
+namespace HxEnum
+{
+    /// <summary>
+    /// Kind of a method.
+    /// </summary>
+    public enum MethodTypeEnum
+    {
+        Write = 1
+    }
+}

@@ -1,0 +1,7 @@
+namespace LandaRa.XDAL
+{
+    public class BacteriaColor
+    {
+        public int bacteria_color_id { get; set; }
+    }
+}

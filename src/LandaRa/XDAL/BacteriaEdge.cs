@@ -1,0 +1,7 @@
+namespace LandaRa.XDAL
+{
+    public class BacteriaEdge
+    {
+        public int bacteria_edge_id { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace LandaRa.XDAL
+{
+    public class BacteriaShape
+    {
+        public int bacteria_shape_id { get; set; }
+    }
+}

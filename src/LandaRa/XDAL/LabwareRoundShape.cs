@@ -1,0 +1,9 @@
+namespace LandaRa.XDAL
+{
+    public class LabwareRoundShape
+    {
+        public int roundshape_id { get; set; }
+
+        public string roundshape_name { get; set; }
+    }
+}

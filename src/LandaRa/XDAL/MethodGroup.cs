@@ -1,0 +1,7 @@
+namespace LandaRa.XDAL
+{
+    public class MethodGroup
+    {
+        public int method_group_id { get; set; }
+    }
+}
