@@ -288,7 +288,7 @@ CREATE TABLE `Method` (
 
 DROP TABLE IF EXISTS `LiquidAccuracy`;
 CREATE TABLE `LiquidAccuracy` (
-  `liquidaccuracy_Id` VARCHAR(64) NOT NULL,
+  `liquidaccuracy_Id` INT NOT NULL,
   `liquid_range_id` DOUBLE,
   `device_arm_id` DOUBLE,
   `liquidtype_Id` VARCHAR(64),
