@@ -123,16 +123,6 @@ namespace SqlSugar
             {
                 return value.ToString();
             }
-            if (target == typeof(bool))
-            {
-                return value is string text
-                    ? text.Trim() == "1" || string.Equals(text.Trim(), "true", StringComparison.OrdinalIgnoreCase)
-                    : Convert.ToInt64(value, CultureInfo.InvariantCulture) != 0;
-            }
-            if (target.IsEnum)
-            {
-                return Enum.ToObject(target, Convert.ChangeType(value, Enum.GetUnderlyingType(target), CultureInfo.InvariantCulture));
-            }
             return Convert.ChangeType(value, target, CultureInfo.InvariantCulture);
         }
 
@@ -144,13 +134,9 @@ namespace SqlSugar
             return name;
         }
 
-        /// <summary>A parameter for a value sent to the server; enums go as their number, null as NULL.</summary>
+        /// <summary>A parameter for a value sent to the server; null goes as NULL.</summary>
         public static MySqlParameter Parameter(string name, object value)
         {
-            if (value is Enum)
-            {
-                value = Convert.ChangeType(value, Enum.GetUnderlyingType(value.GetType()), CultureInfo.InvariantCulture);
-            }
             return new MySqlParameter(name, value ?? DBNull.Value);
         }
     }

@@ -88,8 +88,6 @@ namespace SqlSugar
                     return Compare(call.Object, call.Arguments[0], "=");
                 case MethodCallExpression call when call.Method.Name == "Contains" && call.Method.DeclaringType == typeof(string) && call.Arguments.Count == 1:
                     return $"{Operand(call.Object, out _)} LIKE {Like(call.Arguments[0])}";
-                case MemberExpression member when member.Type == typeof(bool):
-                    return $"{Operand(member, out _)} = 1";
             }
             throw new NotSupportedException($"The SqlSugar stand-in cannot translate the condition {e}.");
         }
