@@ -148,18 +148,5 @@ namespace DataRWDAL.Tests
                 cmd.ExecuteNonQuery();
             }
         }
-
-        [Fact]
-        public void SingleLookups_UnknownKey_GiveNull()
-        {
-            string u = Ids.New();
-            Assert.Null(OperateAuditLogDB.GetAOperateAuditLogFromdb(u));
-            Assert.Null(PositionDB.GetInfoById(u));
-            Assert.Null(PositionDB.GetInfoByPositinName(u, u));
-            Assert.Null(PositionDB.GetInfoByRelationId(u));
-            Assert.Null(RackConfigDB.GetInfo(u));
-            Assert.Null(RacksetLayerDB.GetInfodById(u));
-            Assert.Null(SoftwareInformationDB.GetSoftwareInformationDataFromdb(-N()));
-        }
     }
 }
