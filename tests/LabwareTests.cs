@@ -121,25 +121,26 @@ namespace DataRWDAL.Tests
             def.labwaretype_name = Ids.New();
             Assert.Equal(1, LabwareTypeDB.UpdateLabwareTypeFromdb(def));
             Assert.Equal(def.labwaretype_name, LabwareTypeDB.GetLabwareTypeInfo(n).labwaretype_name);
-            Assert.Equal(0, LabwareTypeDB.DeleteLabwareTypeFromdb(d));
-            Assert.NotNull(LabwareTypeDB.GetLabwareTypeInfo(n));
+            Assert.Equal(1, LabwareTypeDB.DeleteLabwareTypeFromdb(d));
+            Assert.DoesNotContain(d, L(0));
             Assert.Equal("1=1格 2=2格 3=3格 4=4格", string.Join(" ", LabwareTypeDB.GetLabwareRoundShapeData().Select(x => x.roundshape_id + "=" + x.roundshape_name)));
             Assert.Equal("1=35 2=55 3=60 4=65 5=75 6=90 7=100 8=120 9=150 10=180 11=200", string.Join(" ", LabwareTypeDB.GetLabwareRoundDiameterData().Select(x => x.roundiameter_id + "=" + x.roundiameter_name)));
             Assert.Equal("1=9 2=10 3=15 4=20", string.Join(" ", LabwareTypeDB.GetLabwareRoundHeightData().Select(x => x.roundheight_id + "=" + x.roundheight_name)));
         }
 
         [Fact]
-        public void LabwareTypeDuplicate_DecidedByWellNameOnly_OnEditMatchingTheRowItself()
+        public void LabwareTypeDuplicate_NameOrWellNameOfAnotherActiveRow()
         {
             int n = N();
             var a = T(n, 0); var b = T(n + 1, 0);
             bool Dup(string id, string name, string well, int st = 1) => LabwareTypeDB.GetIsDoubleLabwareTypeOndb(
                 new LabwareType { labwaretype_id = id, labwaretype_name = name, labware_well_name_en = well, labware_type_status = st });
-            Assert.False(Dup(null, a.labwaretype_name, Ids.New()));
+            Assert.True(Dup(null, a.labwaretype_name, Ids.New()));
             Assert.True(Dup(null, Ids.New(), a.labware_well_name_en));
-            Assert.False(Dup(null, Ids.New(), a.labware_well_name_en, 0));
-            Assert.True(Dup(a.labwaretype_id, b.labwaretype_name, a.labware_well_name_en));
-            Assert.False(Dup(a.labwaretype_id, a.labwaretype_name, b.labware_well_name_en));
+            Assert.False(Dup(null, a.labwaretype_name, a.labware_well_name_en, 0));
+            Assert.True(Dup(a.labwaretype_id, b.labwaretype_name, Ids.New()));
+            Assert.True(Dup(a.labwaretype_id, Ids.New(), b.labware_well_name_en));
+            Assert.False(Dup(a.labwaretype_id, a.labwaretype_name, a.labware_well_name_en));
         }
 
         static (string dev, string p, int arm) Seed(params string[] nums)

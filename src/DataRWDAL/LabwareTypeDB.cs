@@ -77,30 +77,22 @@ namespace DataRWDAL
             using (var db = GetInstance())
             {
                 
-                // A non-null id means an existing record is being edited, so the name check
-                // excludes the record's own row.
+                // A non-null id means an existing record is being edited, so both checks
+                // exclude the record's own row.
                 if (labwareType.labwaretype_id != null)
                 {
                     //检验载板名称
                     var query1 =db.Queryable<LabwareType>().Where(it => it.labwaretype_name.Equals(labwareType.labwaretype_name) && it.labware_type_status.Equals(labwareType.labware_type_status) && !it.labwaretype_id.Equals(labwareType.labwaretype_id)).ToList().Count;
                     //检验孔或格的形状=圆形孔的矩阵直径(mm)或 矩形格边长(mm)是否与库里面的数据重复
-                    var query3 = db.Queryable<LabwareType>().Where(it => it.labware_well_name_en.Equals(labwareType.labware_well_name_en) && it.labware_type_status.Equals(labwareType.labware_type_status)&&it.labwaretype_id.Equals(labwareType.labwaretype_id)).ToList().Count;
+                    var query3 = db.Queryable<LabwareType>().Where(it => it.labware_well_name_en.Equals(labwareType.labware_well_name_en) && it.labware_type_status.Equals(labwareType.labware_type_status)&&!it.labwaretype_id.Equals(labwareType.labwaretype_id)).ToList().Count;
 
-                    // query1 sets the result to true, but the if/else on query3 below always
-                    // overwrites it, so only query3 decides the returned value.
                     if (query1 > 0)
                     {
                         re = true;
                     }
-                    // Whatever query1 found, this branch alone sets the final result: true exactly
-                    // when query3 counted at least one row.
                     if (query3 > 0)
                     {
                         re = true;
-                    }
-                    else
-                    {
-                        re = false;
                     }
                 }
                 else
@@ -110,8 +102,6 @@ namespace DataRWDAL
                     //检验孔或格的形状=圆形孔的矩阵直径(mm)或 矩形格边长(mm)是否与库里面的数据重复
                     var query3 = db.Queryable<LabwareType>().Where(it => it.labware_well_name_en.Equals(labwareType.labware_well_name_en)  && it.labware_type_status.Equals(labwareType.labware_type_status)).ToList().Count;
 
-                    // As in the edit branch, a name match here is overwritten by the query3 test
-                    // that follows.
                     if (query1 > 0 )
                     {
                         re = true;
@@ -119,10 +109,6 @@ namespace DataRWDAL
                     if (query3 > 0)
                     {
                         re = true;
-                    }
-                    else
-                    {
-                        re = false;
                     }
                 }
                 
@@ -139,9 +125,7 @@ namespace DataRWDAL
         {
             using (var db = GetInstance())
             {
-                // An Updateable with only a Where clause and no column set changes nothing
-                // directly; no row is physically removed by this call.
-                return db.Updateable<LabwareType>().Where(it => it.labwaretype_id.Equals(labwaretypeid)).ExecuteCommand();
+                return db.Updateable<LabwareType>().SetColumns(it => it.labware_type_status == 0).Where(it => it.labwaretype_id.Equals(labwaretypeid)).ExecuteCommand();
             }
         }
         /// <summary>

@@ -49,8 +49,8 @@ namespace SqlSugar
 
     /// <summary>
     /// Updates T's table from an entity: every non-key column is SET, the row found by the key
-    /// columns, or by the Where condition when one is given. Key columns are never SET. Without an
-    /// entity there is nothing to set: nothing is written and ExecuteCommand returns 0.
+    /// columns, or by the Where condition when one is given. Key columns are never SET. SetColumns
+    /// sets its own columns instead of the entity's.
     /// </summary>
     public class SugarUpdateable<T> where T : class, new()
     {
@@ -58,11 +58,19 @@ namespace SqlSugar
         private readonly T _entity;
         private readonly List<MySqlParameter> _parameters = new List<MySqlParameter>();
         private string _where;
+        private string _set;
 
         internal SugarUpdateable(AdoProvider ado, T entity)
         {
             _ado = ado;
             _entity = entity;
+        }
+
+        /// <summary>SETs the column of a condition such as it => it.Column == value instead of the entity's columns.</summary>
+        public SugarUpdateable<T> SetColumns(Expression<Func<T, bool>> expression)
+        {
+            _set = ExpressionToSql.Predicate(expression, new string[1], _parameters);
+            return this;
         }
 
         /// <summary>Finds the rows by this condition instead of the key; several calls are ANDed.</summary>
@@ -76,13 +84,8 @@ namespace SqlSugar
         public int ExecuteCommand()
         {
             EntityMap map = EntityMap.Of(typeof(T));
-            List<ColumnMap> columns = map.Columns.Where(c => !c.IsKey).ToList();
-            if (_entity == null || columns.Count == 0)
-            {
-                return 0;
-            }
             var parameters = new List<MySqlParameter>(_parameters);
-            string set = string.Join(", ", columns.Select(c => c.Quoted + " = " + Values.Add(parameters, c.Property.GetValue(_entity))));
+            string set = _set ?? string.Join(", ", map.Columns.Where(c => !c.IsKey).Select(c => c.Quoted + " = " + Values.Add(parameters, c.Property.GetValue(_entity))));
             string where = _where ?? map.KeyWhere(_entity, parameters);
             return _ado.ExecuteCommand($"UPDATE {map.QuotedTable} SET {set} WHERE {where}", parameters);
         }

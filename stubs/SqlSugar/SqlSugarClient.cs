@@ -215,7 +215,7 @@ namespace SqlSugar
 
         public SugarUpdateable<T> Updateable<T>(T entity) where T : class, new() => new SugarUpdateable<T>(Ado, entity);
 
-        /// <summary>An update with nothing to set: it writes nothing.</summary>
+        /// <summary>An update with no entity: SetColumns gives what it sets.</summary>
         public SugarUpdateable<T> Updateable<T>() where T : class, new() => new SugarUpdateable<T>(Ado, null);
 
         public SugarDeleteable<T> Deleteable<T>(T entity) where T : class, new() => new SugarDeleteable<T>(Ado, entity, null);
