@@ -13,38 +13,38 @@ namespace DataRWDAL.Tests
 {
     public class ExperimentTests
     {
-        static T Get<T>(Expression<Func<T, bool>> w) where T : class, new() => BaseDB.GetList(-1, w, null, default).Single();
+        static T Get<T>(Expression<Func<T, bool>> filter) where T : class, new() => BaseDB.GetList(-1, filter, null, default).Single();
 
-        static ExperimentRunChoiceBacteraModel C(string e, string bc, int idf, int day) => new() { RunChoiceBacteraId = Ids.New(), ExperimentId = e, SourceBarcode = bc, Identification = idf, TakePhotoTime = new DateTime(2020, 1, day, 10, 0, 0) };
+        static ExperimentRunChoiceBacteraModel NewColony(string experimentId, string barcode, int identification, int day) => new() { RunChoiceBacteraId = Ids.New(), ExperimentId = experimentId, SourceBarcode = barcode, Identification = identification, TakePhotoTime = new DateTime(2020, 1, day, 10, 0, 0) };
 
-        static ExperimentRunChoiceBacteraModel[] Seed(string x) => new[] { C(x + "a", "B" + x + "1", 1, 1), C(x + "b", "B" + x + "2", 0, 2), C(x + "a", "B" + x + "3", 1, 3) };
+        static ExperimentRunChoiceBacteraModel[] Seed(string prefix) => new[] { NewColony(prefix + "a", "B" + prefix + "1", 1, 1), NewColony(prefix + "b", "B" + prefix + "2", 0, 2), NewColony(prefix + "a", "B" + prefix + "3", 1, 3) };
 
-        static ExperimentRunChoiceBacteraModel F(string e) => new() { ExperimentId = e, Identification = -1 };
+        static ExperimentRunChoiceBacteraModel NewFilter(string experimentId) => new() { ExperimentId = experimentId, Identification = -1 };
 
         static void Continue(string id) => ErrorStateDB.Continue(id, ExpStatusEnum.Running, OperationTypeEnum.NodeOperationTypeEnum.Run);
 
         [Fact]
         public void J7_ExperimentsAndErrors_AddUpdateOldestProcessingAndContinue()
         {
-            var e = new ExperimentModel { Id = Ids.New(), Status = 3, OperationType = 4 };
-            Assert.Equal(1, ExperimentDB.Add(e));
-            e.Status = 5;
-            Assert.Equal(1, ExperimentDB.Update(e));
-            Assert.Equal(5, Get<ExperimentModel>(x => x.Id == e.Id).Status);
+            var experiment = new ExperimentModel { Id = Ids.New(), Status = 3, OperationType = 4 };
+            Assert.Equal(1, ExperimentDB.Add(experiment));
+            experiment.Status = 5;
+            Assert.Equal(1, ExperimentDB.Update(experiment));
+            Assert.Equal(5, Get<ExperimentModel>(x => x.Id == experiment.Id).Status);
             // Error rows are read table-wide: these are older than any other test's.
-            var t0 = new DateTime(2001, 1, 1, 0, 0, 7);
-            var a = new ErrorStateModel { Id = Ids.New(), CreateTime = t0.AddSeconds(1) };
-            var b = new ErrorStateModel { Id = Ids.New(), CreateTime = t0 };
-            Assert.Equal(1, ErrorStateDB.AddErrorState(a));
-            Assert.Equal(1, ErrorStateDB.AddErrorState(b));
-            Assert.Equal(new[] { b.Id, a.Id }, ErrorStateDB.GetInfoListTopNum(2).Select(x => x.Id));
-            Continue(e.Id);
-            var r = Get<ExperimentModel>(x => x.Id == e.Id);
-            Assert.Equal((1, 1), (r.Status, r.OperationType));
-            Assert.Equal(1, Get<ErrorStateModel>(x => x.Id == b.Id).OperationState);
-            Assert.Equal(a.Id, ErrorStateDB.GetInfoListTopNum(5).First().Id);
-            a.OperationState = 1;
-            Assert.Equal(1, ErrorStateDB.Update(a));
+            var baseTime = new DateTime(2001, 1, 1, 0, 0, 7);
+            var newer = new ErrorStateModel { Id = Ids.New(), CreateTime = baseTime.AddSeconds(1) };
+            var older = new ErrorStateModel { Id = Ids.New(), CreateTime = baseTime };
+            Assert.Equal(1, ErrorStateDB.AddErrorState(newer));
+            Assert.Equal(1, ErrorStateDB.AddErrorState(older));
+            Assert.Equal(new[] { older.Id, newer.Id }, ErrorStateDB.GetInfoListTopNum(2).Select(x => x.Id));
+            Continue(experiment.Id);
+            var restored = Get<ExperimentModel>(x => x.Id == experiment.Id);
+            Assert.Equal((1, 1), (restored.Status, restored.OperationType));
+            Assert.Equal(1, Get<ErrorStateModel>(x => x.Id == older.Id).OperationState);
+            Assert.Equal(newer.Id, ErrorStateDB.GetInfoListTopNum(5).First().Id);
+            newer.OperationState = 1;
+            Assert.Equal(1, ErrorStateDB.Update(newer));
             Assert.Null(ErrorStateDB.GetInfoListTopNum(1));
         }
 
@@ -60,57 +60,66 @@ namespace DataRWDAL.Tests
         [Fact]
         public void J8_PickedColonies_AddGetAndPageNewestFirst()
         {
-            var x = Ids.New();
-            var c = Seed(x);
-            foreach (var m in c) { Assert.Equal(1, ExperimentRunChoiceBacteraDB.Add(m)); Assert.Same(m, Shared.ExpChoiceBactera); }
-            var g = ExperimentRunChoiceBacteraDB.GetInfodById(c[0].RunChoiceBacteraId);
-            Assert.Equal((x + "a", "B" + x + "1", 1, c[0].TakePhotoTime, "已鉴定"), (g.ExperimentId, g.SourceBarcode, g.Identification, g.TakePhotoTime, g.IdentificationName));
-            var p = ExperimentRunChoiceBacteraDB.GetPageData(new Pagination { Current = 1, PageSize = 2 }, F(x));
-            Assert.Equal(3, p.Item2);
-            Assert.Equal(new[] { c[2].RunChoiceBacteraId, c[1].RunChoiceBacteraId }, p.Item1.Select(m => m.RunChoiceBacteraId));
+            var prefix = Ids.New();
+            var colonies = Seed(prefix);
+            foreach (var colony in colonies)
+            {
+                Assert.Equal(1, ExperimentRunChoiceBacteraDB.Add(colony));
+                Assert.Same(colony, Shared.ExpChoiceBactera);
+            }
+            var got = ExperimentRunChoiceBacteraDB.GetInfodById(colonies[0].RunChoiceBacteraId);
+            Assert.Equal((prefix + "a", "B" + prefix + "1", 1, colonies[0].TakePhotoTime, "已鉴定"), (got.ExperimentId, got.SourceBarcode, got.Identification, got.TakePhotoTime, got.IdentificationName));
+            var page = ExperimentRunChoiceBacteraDB.GetPageData(new Pagination { Current = 1, PageSize = 2 }, NewFilter(prefix));
+            Assert.Equal(3, page.Item2);
+            Assert.Equal(new[] { colonies[2].RunChoiceBacteraId, colonies[1].RunChoiceBacteraId }, page.Item1.Select(m => m.RunChoiceBacteraId));
         }
 
         [Fact]
         public void ChoiceBacteraPage_FiltersAndNoFilterValues_UnknownIdThrows()
         {
-            var x = Ids.New();
-            var c = Seed(x);
-            foreach (var m in c) ExperimentRunChoiceBacteraDB.Add(m);
-            string[] I(params int[] k) => k.Select(i => c[i].RunChoiceBacteraId).ToArray();
-            void Check(ExperimentRunChoiceBacteraModel f, params int[] k)
+            var prefix = Ids.New();
+            var colonies = Seed(prefix);
+            foreach (var colony in colonies)
             {
-                var r = ExperimentRunChoiceBacteraDB.GetPageData(new Pagination { Current = 1, PageSize = 10 }, f);
-                Assert.Equal(I(k), r.Item1.Select(m => m.RunChoiceBacteraId));
-                Assert.Equal(k.Length, r.Item2);
+                ExperimentRunChoiceBacteraDB.Add(colony);
             }
-            var t = c[1].TakePhotoTime;
-            Check(new() { ExperimentId = x, Identification = -1, StartTime = t }, 2, 1);
-            Check(new() { ExperimentId = x, Identification = -1, EndTime = t }, 1, 0);
-            Check(new() { ExperimentId = x, Identification = -1, StartTime = t, EndTime = t }, 1);
-            Check(new() { ExperimentId = x, Identification = -1, SourceBarcode = x + "3" }, 2);
-            Check(new() { ExperimentId = x, Identification = 0 }, 1);
-            Check(F(x + "a"), 2, 0);
+            string[] ColonyIds(params int[] indexes) => indexes.Select(i => colonies[i].RunChoiceBacteraId).ToArray();
+            void Check(ExperimentRunChoiceBacteraModel filter, params int[] indexes)
+            {
+                var page = ExperimentRunChoiceBacteraDB.GetPageData(new Pagination { Current = 1, PageSize = 10 }, filter);
+                Assert.Equal(ColonyIds(indexes), page.Item1.Select(m => m.RunChoiceBacteraId));
+                Assert.Equal(indexes.Length, page.Item2);
+            }
+            var photoTime = colonies[1].TakePhotoTime;
+            Check(new() { ExperimentId = prefix, Identification = -1, StartTime = photoTime }, 2, 1);
+            Check(new() { ExperimentId = prefix, Identification = -1, EndTime = photoTime }, 1, 0);
+            Check(new() { ExperimentId = prefix, Identification = -1, StartTime = photoTime, EndTime = photoTime }, 1);
+            Check(new() { ExperimentId = prefix, Identification = -1, SourceBarcode = prefix + "3" }, 2);
+            Check(new() { ExperimentId = prefix, Identification = 0 }, 1);
+            Check(NewFilter(prefix + "a"), 2, 0);
             Assert.Throws<NullReferenceException>(() => ExperimentRunChoiceBacteraDB.GetInfodById(Ids.New()));
         }
 
         [Fact]
         public void J9_RunStepsAndLog_AddUpdateMaxListsGetAndLogInsert()
         {
-            string r = Ids.New(), e = Ids.New(), e2 = Ids.New();
-            Assert.Equal(0, ExperimentRunDetailDB.GetMaxStepIndexByRunChoiceBacteraId(r));
-            foreach (var (s, ex) in new[] { (2, e), (1, e), (3, e2) })
-                Assert.Equal(1, ExperimentRunDetailDB.Add(new ExperimentRunDetailModel { RunChoiceBacteraId = r, StepIndex = s, ExperimentId = ex }));
-            Assert.Equal(3, ExperimentRunDetailDB.GetMaxStepIndexByRunChoiceBacteraId(r));
-            Assert.Equal(new[] { 1, 2 }, ExperimentRunDetailDB.GetList(e, r).Select(d => d.StepIndex));
-            Assert.Equal(new[] { 1, 2, 3 }, ExperimentRunDetailDB.GetList(r).Select(d => d.StepIndex));
-            Assert.Equal(1, ExperimentRunDetailDB.Update(new ExperimentRunDetailModel { RunChoiceBacteraId = r, StepIndex = 2, ExperimentId = e2 }));
-            Assert.Equal(e2, ExperimentRunDetailDB.GetInfodById(r, 2).ExperimentId);
-            Assert.Equal(e, ExperimentRunDetailDB.GetInfodById(r, 1).ExperimentId);
-            Assert.Null(ExperimentRunDetailDB.GetInfodById(r, 9));
-            var l = new ExperimentRunLog { Id = Ids.New(), Status = 2, OperationType = 3 };
-            Assert.Equal(1, ExperimentRunLogDB.AddExperimentRunLogIntodb(l));
-            var m = Get<ExperimentModel>(x => x.Id == l.Id);
-            Assert.Equal((2, 3), (m.Status, m.OperationType));
+            string run = Ids.New(), experiment = Ids.New(), otherExperiment = Ids.New();
+            Assert.Equal(0, ExperimentRunDetailDB.GetMaxStepIndexByRunChoiceBacteraId(run));
+            foreach (var (step, stepExperiment) in new[] { (2, experiment), (1, experiment), (3, otherExperiment) })
+            {
+                Assert.Equal(1, ExperimentRunDetailDB.Add(new ExperimentRunDetailModel { RunChoiceBacteraId = run, StepIndex = step, ExperimentId = stepExperiment }));
+            }
+            Assert.Equal(3, ExperimentRunDetailDB.GetMaxStepIndexByRunChoiceBacteraId(run));
+            Assert.Equal(new[] { 1, 2 }, ExperimentRunDetailDB.GetList(experiment, run).Select(d => d.StepIndex));
+            Assert.Equal(new[] { 1, 2, 3 }, ExperimentRunDetailDB.GetList(run).Select(d => d.StepIndex));
+            Assert.Equal(1, ExperimentRunDetailDB.Update(new ExperimentRunDetailModel { RunChoiceBacteraId = run, StepIndex = 2, ExperimentId = otherExperiment }));
+            Assert.Equal(otherExperiment, ExperimentRunDetailDB.GetInfodById(run, 2).ExperimentId);
+            Assert.Equal(experiment, ExperimentRunDetailDB.GetInfodById(run, 1).ExperimentId);
+            Assert.Null(ExperimentRunDetailDB.GetInfodById(run, 9));
+            var log = new ExperimentRunLog { Id = Ids.New(), Status = 2, OperationType = 3 };
+            Assert.Equal(1, ExperimentRunLogDB.AddExperimentRunLogIntodb(log));
+            var logged = Get<ExperimentModel>(x => x.Id == log.Id);
+            Assert.Equal((2, 3), (logged.Status, logged.OperationType));
         }
     }
 }
