@@ -58,6 +58,7 @@ namespace DataRWDAL.Tests
             Assert.Equal(1, UserDB.UpdateRoleIntodb(role));
             Assert.Equal(role.name, UserDB.GetRoles().Single(x => x.role_id == role.role_id).name);
             Assert.True(UserDB.DelUserById(user.id));
+            Assert.False(UserDB.DelUserById(user.id));
             Assert.Null(UserDB.GetUserInfByUserId(user.id));
             Assert.Null(UserDB.GetUserInfByUserName(user.username));
             Assert.False(UserDB.isExistUserByUserInfo(user.username));
@@ -95,8 +96,8 @@ namespace DataRWDAL.Tests
             var full = UserDB.GetARoleMenu(menuT);
             Assert.Equal(new[] { menuA, menuB }, ChildIds(full));
             Assert.Equal(new[] { menuA1, menuA2 }, ChildIds(full.rolemenuchildren[0]));
-            // menuA is not the role's, but kept as the parent of its menuA1; menuB and menuA2 dropped
-            var real = UserDB.GetARoleRealMenu(menuT, role.menu_id);
+            // menuA is not the role's, but kept as the parent of its menuA1; menuB (a part of another id) and menuA2 dropped
+            var real = UserDB.GetARoleRealMenu(menuT, role.menu_id + "," + menuB + "0");
             Assert.Equal(new[] { menuA }, ChildIds(real));
             Assert.Equal(new[] { menuA1 }, ChildIds(real.rolemenuchildren[0]));
             Assert.Equal(new[] { menuT, menuA1, menuIds[7] }, UserDB.GetRoleMenuByUserId(user.id).Select(x => x.rolemenuid));

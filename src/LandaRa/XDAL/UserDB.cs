@@ -265,6 +265,10 @@ namespace LandaRa.XDAL
             using (var db = GetInstance())
             {
                 UserInfo userInfo = GetUserInfByUserId(id);
+                if (userInfo == null)
+                {
+                    return false;
+                }
                 userInfo.status = 0;
                 int number = db.Updateable(userInfo).ExecuteCommand();
                 if (number > 0)
@@ -530,7 +534,10 @@ namespace LandaRa.XDAL
                             {
                                 RoleMenu rolechildrenmenu = new RoleMenu();
                                 rolechildrenmenu = GetARoleMenu(subs[i]);
-                                returnremenu.rolemenuchildren.Add(rolechildrenmenu);
+                                if (rolechildrenmenu != null)
+                                {
+                                    returnremenu.rolemenuchildren.Add(rolechildrenmenu);
+                                }
                             }
                         }
                         else
@@ -584,7 +591,11 @@ namespace LandaRa.XDAL
                                 //获取子菜单
                                 RoleMenu rolechildrenmenu = new RoleMenu();
                                 rolechildrenmenu = GetARoleRealMenu(subs[i], menuIdsWith);
-                                if (menuIdsWith.Contains(rolechildrenmenu.rolemenuid))
+                                if (rolechildrenmenu == null)
+                                {
+                                    continue;
+                                }
+                                if (menuIdsWith.Split(',').Contains(rolechildrenmenu.rolemenuid))
                                 {
                                     returnremenu.rolemenuchildren.Add(rolechildrenmenu);
                                 }
