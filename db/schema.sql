@@ -62,6 +62,14 @@ CREATE TABLE `ExperimentModel` (
   PRIMARY KEY (`Id`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
+DROP TABLE IF EXISTS `ExperimentRunLog`;
+CREATE TABLE `ExperimentRunLog` (
+  `Id` VARCHAR(64) NOT NULL,
+  `Status` INT,
+  `OperationType` INT,
+  PRIMARY KEY (`Id`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
 DROP TABLE IF EXISTS `ExperimentRunChoiceBacteraModel`;
 CREATE TABLE `ExperimentRunChoiceBacteraModel` (
   `RunChoiceBacteraId` VARCHAR(64) NOT NULL,

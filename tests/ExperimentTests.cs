@@ -75,7 +75,7 @@ namespace DataRWDAL.Tests
         }
 
         [Fact]
-        public void ChoiceBacteraPage_FiltersAndNoFilterValues_UnknownIdThrows()
+        public void ChoiceBacteraPage_FiltersAndNoFilterValues_UnknownIdIsNull()
         {
             var prefix = Ids.New();
             var colonies = Seed(prefix);
@@ -97,7 +97,7 @@ namespace DataRWDAL.Tests
             Check(new() { ExperimentId = prefix, Identification = -1, SourceBarcode = prefix + "3" }, 2);
             Check(new() { ExperimentId = prefix, Identification = 0 }, 1);
             Check(NewFilter(prefix + "a"), 2, 0);
-            Assert.Throws<NullReferenceException>(() => ExperimentRunChoiceBacteraDB.GetInfodById(Ids.New()));
+            Assert.Null(ExperimentRunChoiceBacteraDB.GetInfodById(Ids.New()));
         }
 
         [Fact]
@@ -118,8 +118,9 @@ namespace DataRWDAL.Tests
             Assert.Null(ExperimentRunDetailDB.GetInfodById(run, 9));
             var log = new ExperimentRunLog { Id = Ids.New(), Status = 2, OperationType = 3 };
             Assert.Equal(1, ExperimentRunLogDB.AddExperimentRunLogIntodb(log));
-            var logged = Get<ExperimentModel>(x => x.Id == log.Id);
+            var logged = Get<ExperimentRunLog>(x => x.Id == log.Id);
             Assert.Equal((2, 3), (logged.Status, logged.OperationType));
+            Assert.Empty(BaseDB.GetList<ExperimentModel>(-1, x => x.Id == log.Id, null, default));
         }
     }
 }

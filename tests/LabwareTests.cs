@@ -100,7 +100,7 @@ namespace DataRWDAL.Tests
             SetTips(box, 2);
             Assert.Equal(1, LabwareDB.UpdateLabwareIntodb(box));
             Assert.Equal(TipValues(box), TipValues(LabwareDB.GetLabware(rack.labware_id)));
-            box.piled_script = "{\"list\":[{\"labwereid\":\"" + rack.labware_id + "\",\"x\":1,\"y\":\"2.5\",\"z\":-3}]}";
+            box.piled_script = "{\"list\":[{\"labwereid\":\"" + rack.labware_id + "\",\"x\":1,\"y\":\"2.5\",\"z\":-3},{\"labwereid\":\"" + Ids.New() + "\"}]}";
             var piled = Assert.Single(LabwareDB.GetPiledlabwareOfALabware(box));
             Assert.Equal((rack.labware_id, "1", "2.5", "-3"), (piled.labware_id, piled.x, piled.y, piled.z));
         }

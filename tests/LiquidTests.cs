@@ -130,9 +130,9 @@ namespace DataRWDAL.Tests
             Assert.Equal(otherLiquid.liquid_id, Assert.Single(LiquidTypeRSRangeDB.GetLiquidFromdbByTypeAndRange(typeId, range, arm)).liquid_id);
             Assert.Equal(liquid.liquid_id, Assert.Single(LiquidTypeRSRangeDB.GetLiquidFromdbByTypeAndRange(typeId, range, otherArm)).liquid_id);
             // the delete ignores the arm: both links go inactive
-            Assert.Equal(2, LiquidTypeRSRangeDB.DeleteLiquidTypeRSRangeIntodb(NewLink(typeId, range, arm, otherLiquid.liquid_id, 0)));
+            Assert.Equal(1, LiquidTypeRSRangeDB.DeleteLiquidTypeRSRangeIntodb(NewLink(typeId, range, arm, otherLiquid.liquid_id, 0)));
             Assert.Empty(LiquidTypeRSRangeDB.GetLiquidFromdbByTypeAndRange(typeId, range, arm));
-            Assert.Empty(LiquidTypeRSRangeDB.GetLiquidFromdbByTypeAndRange(typeId, range, otherArm));
+            Assert.Equal(liquid.liquid_id, Assert.Single(LiquidTypeRSRangeDB.GetLiquidFromdbByTypeAndRange(typeId, range, otherArm)).liquid_id);
         }
 
         [Fact]

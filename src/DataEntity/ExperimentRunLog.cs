@@ -1,7 +1,7 @@
 namespace DataEntity
 {
     /// <summary>
-    /// A run log entry, inserted as an ExperimentModel row (no table of its own).
+    /// A run log entry (table ExperimentRunLog).
     /// </summary>
     public class ExperimentRunLog
     {

@@ -25,12 +25,14 @@ namespace DataRWDAL
         {
             using (var db = GetInstance())
             {
-               // Single returns null when no row matches, and the next line dereferences model, so
-               // an unknown id ends in an exception here.
+               // Single returns null when no row matches, and an unknown id then returns null.
                var model= db.Queryable<ExperimentRunChoiceBacteraModel>().Single(it => it.RunChoiceBacteraId.Equals(runChoiceBacteraId));
                 // IdentificationName is filled in memory from the enum description of
                 // Identification and is not read from the table.
-                model.IdentificationName =EnumManagement.GetEnumDescription(EnumManagement.GetField<IdentificationEnum>(model.Identification));
+                if (model != null)
+                {
+                    model.IdentificationName =EnumManagement.GetEnumDescription(EnumManagement.GetField<IdentificationEnum>(model.Identification));
+                }
                 return model;
             }
         }

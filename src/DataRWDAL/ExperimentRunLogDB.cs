@@ -17,9 +17,8 @@ namespace DataRWDAL
         {
             using (var db = GetInstance())
             {
-                // The log object is inserted through the ExperimentModel type argument, so the
-                // table and column mapping come from ExperimentModel rather than ExperimentRunLog.
-                return db.Insertable<ExperimentModel>((object)experimentRunLog).ExecuteCommand();
+                // The log goes to its own table, mapped from ExperimentRunLog.
+                return db.Insertable(experimentRunLog).ExecuteCommand();
             }
         }
     }

@@ -77,7 +77,7 @@ namespace DataRWDAL
                         if (wellcount == 0)
                         {
 
-                            return new ObservableCollection<LandaRa.XDAL.Labware>(db.Queryable<LandaRa.XDAL.Labware>().Where(it => it.labware_status.Equals(1) && it.labware_type.Equals(labwaretype) && it.is_default_type.Equals(Convert.ToInt32(isDefaultType))).ToList());
+                            return new ObservableCollection<LandaRa.XDAL.Labware>(db.Queryable<LandaRa.XDAL.Labware>().Where(it => it.labware_status.Equals(1) && it.labware_type.Equals(labwaretype) && (isDefaultType == 2 || it.is_default_type.Equals(Convert.ToInt32(isDefaultType)))).ToList());
                         }
                         else
                         {
@@ -90,7 +90,7 @@ namespace DataRWDAL
                 }
                 else
                 {
-                    return new ObservableCollection<LandaRa.XDAL.Labware>(db.Queryable<LandaRa.XDAL.Labware>().Where(it => it.labware_status.Equals(1) && it.labware_id.Equals(labwareId) && it.is_default_type.Equals(Convert.ToInt32(isDefaultType))).ToList());
+                    return new ObservableCollection<LandaRa.XDAL.Labware>(db.Queryable<LandaRa.XDAL.Labware>().Where(it => it.labware_status.Equals(1) && it.labware_id.Equals(labwareId) && (isDefaultType == 2 || it.is_default_type.Equals(Convert.ToInt32(isDefaultType)))).ToList());
                 }
             }
         }
@@ -253,9 +253,13 @@ namespace DataRWDAL
                     for (int well_i = 0; well_i < wellnameArr.Count; well_i++)
                     {
                         LandaRa.XDAL.Labware piledlabware = new LandaRa.XDAL.Labware();
-                        // GetLabware returns null for an inactive or missing id, which makes the
-                        // next lines throw; the new instance created just above is discarded.
+                        // GetLabware returns null for an inactive or missing id, and that entry is
+                        // skipped; the new instance created just above is discarded.
                         piledlabware = LabwareDB.GetLabware(wellnameArr[well_i]["labwereid"].ToString());
+                        if (piledlabware == null)
+                        {
+                            continue;
+                        }
                         // Offsets are stored as strings on the loaded entity and are not saved
                         // back to the database.
                         piledlabware.x = wellnameArr[well_i]["x"].ToString();

@@ -110,14 +110,14 @@ namespace DataRWDAL
         }
 
         /// <summary>
-        /// Sets the fields given in liquidTypeRSRange rather than deleting rows; the match ignores
-        /// the arm, so active links for this type and range on every arm are updated.
+        /// Sets the fields given in liquidTypeRSRange rather than deleting rows; like the update it
+        /// matches the arm, so only this arm's active link for the type and range is changed.
         /// </summary>
         public static int DeleteLiquidTypeRSRangeIntodb(LandaRa.XDAL.LiquidTypeRSRange liquidTypeRSRange)
         {
             using (SqlSugarClient db = GetInstance())
             {
-                return db.Updateable(liquidTypeRSRange).Where(it => it.liquid_range_id.Equals(liquidTypeRSRange.liquid_range_id) && it.liquid_type_id.Equals(liquidTypeRSRange.liquid_type_id) && it.liquid_rs_status.Equals(1)).ExecuteCommand();
+                return db.Updateable(liquidTypeRSRange).Where(it => it.liquid_range_id.Equals(liquidTypeRSRange.liquid_range_id) && it.liquid_type_id.Equals(liquidTypeRSRange.liquid_type_id) && it.device_arm_id.Equals(liquidTypeRSRange.device_arm_id) && it.liquid_rs_status.Equals(1)).ExecuteCommand();
             }
         }
     }

@@ -9,20 +9,17 @@ using MySql.Data.MySqlClient;
 namespace SqlSugar
 {
     /// <summary>
-    /// Inserts rows into T's table: whole entities (every mapped column), or one object whose
-    /// properties named like T's give the values (columns it lacks are left out).
+    /// Inserts whole entities into T's table, every mapped column.
     /// </summary>
     public class SugarInsertable<T> where T : class, new()
     {
         private readonly AdoProvider _ado;
         private readonly object[] _rows;
-        private readonly bool _entities;
 
-        internal SugarInsertable(AdoProvider ado, object[] rows, bool entities)
+        internal SugarInsertable(AdoProvider ado, object[] rows)
         {
             _ado = ado;
             _rows = rows;
-            _entities = entities;
         }
 
         /// <summary>Runs one INSERT of all the rows; returns the number inserted.</summary>
@@ -33,16 +30,11 @@ namespace SqlSugar
                 return 0;
             }
             EntityMap map = EntityMap.Of(typeof(T));
-            Type sourceType = _rows[0].GetType();
-            var columns = map.Columns
-                .Select(c => new { Column = c, Source = _entities ? c.Property : sourceType.GetProperty(c.Property.Name) })
-                .Where(c => c.Source != null && c.Source.CanRead)
-                .ToList();
             var parameters = new List<MySqlParameter>();
             List<string> values = _rows
-                .Select(row => "(" + string.Join(", ", columns.Select(c => Values.Add(parameters, c.Source.GetValue(row)))) + ")")
+                .Select(row => "(" + string.Join(", ", map.Columns.Select(c => Values.Add(parameters, c.Property.GetValue(row)))) + ")")
                 .ToList();
-            string sql = $"INSERT INTO {map.QuotedTable} ({string.Join(", ", columns.Select(c => c.Column.Quoted))}) VALUES {string.Join(", ", values)}";
+            string sql = $"INSERT INTO {map.QuotedTable} ({string.Join(", ", map.Columns.Select(c => c.Quoted))}) VALUES {string.Join(", ", values)}";
             return _ado.ExecuteCommand(sql, parameters);
         }
     }

@@ -206,12 +206,9 @@ namespace SqlSugar
         /// <summary>Raw query over a table by name, with a short alias for SQL text.</summary>
         public SugarRawQueryable Queryable(string tableName, string shortName) => new SugarRawQueryable(Ado, tableName, shortName);
 
-        public SugarInsertable<T> Insertable<T>(T entity) where T : class, new() => new SugarInsertable<T>(Ado, new object[] { entity }, true);
+        public SugarInsertable<T> Insertable<T>(T entity) where T : class, new() => new SugarInsertable<T>(Ado, new object[] { entity });
 
-        public SugarInsertable<T> Insertable<T>(List<T> entities) where T : class, new() => new SugarInsertable<T>(Ado, entities.ToArray(), true);
-
-        /// <summary>Inserts into T's table the columns whose property names the object also has.</summary>
-        public SugarInsertable<T> Insertable<T>(object columns) where T : class, new() => new SugarInsertable<T>(Ado, new[] { columns }, false);
+        public SugarInsertable<T> Insertable<T>(List<T> entities) where T : class, new() => new SugarInsertable<T>(Ado, entities.ToArray());
 
         public SugarUpdateable<T> Updateable<T>(T entity) where T : class, new() => new SugarUpdateable<T>(Ado, entity);
 
