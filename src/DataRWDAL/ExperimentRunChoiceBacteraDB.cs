@@ -25,7 +25,7 @@ namespace DataRWDAL
         {
             using (var db = GetInstance())
             {
-               // Single returns null when no row matches, and an unknown id then returns null.
+               // Single returns null when no row matches, so an unknown id returns null.
                var model= db.Queryable<ExperimentRunChoiceBacteraModel>().Single(it => it.RunChoiceBacteraId.Equals(runChoiceBacteraId));
                 // IdentificationName is filled in memory from the enum description of
                 // Identification and is not read from the table.
